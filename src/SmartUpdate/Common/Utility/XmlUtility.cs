@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Xml;
+
+namespace SmartUpdate.Common.Utility
+{
+    public static class XmlUtility
+    {
+        public static T Load<T>(string fileName)
+        {
+            XmlTextReader xmlFile = null;
+            try
+            {
+                // A path not found as given is retried relative to the application directory.
+                if (!File.Exists(fileName))
+                {
+                    fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+                }
+                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
+                xmlFile = new XmlTextReader(fileName);
+                // Clearing the resolver stops the reader from fetching external DTDs or entities.
+                xmlFile.XmlResolver = null;
+                T result = (T)serializer.Deserialize(xmlFile);
+                xmlFile.Close();
+                return result;
+            }
+            catch
+            {
+                if (xmlFile != null)
+                {
+                    xmlFile.Close();
+                }
+                // Any load or parse failure returns a new default instance, so T must have a
+                // public parameterless constructor, or this throws.
+                return (T)typeof(T).GetConstructor(Type.EmptyTypes).Invoke(null);
+            }
+        }
+
+        public static void Save<T>(string fileName, T Obj)
+        {
+            System.IO.FileStream xmlFile = null;
+            try
+            {
+                string dir = Path.GetDirectoryName(fileName);
+                // A bare file name is saved in the application directory.
+                if (string.IsNullOrEmpty(dir))
+                {
+                    dir = AppDomain.CurrentDomain.BaseDirectory;
+                    fileName = Path.Combine(dir, fileName);
+                }
+                if (!Directory.Exists(dir))
+                {
+                    Directory.CreateDirectory(dir);
+                }
+                // Serializes by the runtime type of Obj, so a null Obj fails and is swallowed like
+                // every other error here.
+                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(Obj.GetType());
+                // FileMode.Create truncates an existing file, so a failure partway leaves a
+                // partial file.
+                xmlFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
+                serializer.Serialize(xmlFile, Obj);
+                xmlFile.Close();
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                if (xmlFile != null)
+                {
+                    xmlFile.Close();
+                }
+            }
+        }
+    }
+}
