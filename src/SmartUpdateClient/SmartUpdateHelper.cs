@@ -191,17 +191,18 @@ namespace SmartUpdateClient
                 return;
 
             updateParameter = para;
+            bool checkRunning = checkingUpdate;
+            if (!checkRunning) OnBeginUpdate();
             OnCheckUpdate(para.Auto);
-            if (checkingUpdate) return;
-            OnBeginUpdate();
+            if (checkRunning) return;
 
             var checker = new UpdateChecker();
 
             checker.CheckFinish += (sender, args) =>
             {
-                if (isDownloading || IsUpdating) return;
-
                 newestVersionInfo = checker.NewestVersionInfo;
+
+                if (isDownloading || IsUpdating) return;
 
                 if (newestVersionInfo == null)
                 {
@@ -245,7 +246,10 @@ namespace SmartUpdateClient
                             else if (newestVersionInfo.Mode == UpdateMode.AutoNotify)
                             {
                                 if (updateParameter.Auto)
+                                {
+                                    isPatchAutoNotity = true;
                                     DownloadPackage();
+                                }
                                 else
                                     OnUpateEvent(new HasNewVersionArgs()
                                     {
@@ -370,8 +374,6 @@ namespace SmartUpdateClient
                         Configs.UpdatePackageFile = packageFile;
                         Configs.ExeUrl = packageUrl;
 
-                        fileStream = File.Open(packageFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-
                         if (CheckDownloadInfo(totalFileSize, lastOffset, netFileSize, packageFile))
                         {
                             FileUtility.SafeDeleteFile(packageFile);
@@ -380,6 +382,8 @@ namespace SmartUpdateClient
                             Configs.TotalFileSize = netFileSize;
                             Configs.LastOffset = 0;
                         }
+
+                        fileStream = File.Open(packageFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 
                         ResumingDownloadBuilder builder = ResumingDownloadBuilder.Create();
                         packageDownloader = builder.Build(new Uri(packageUrl),

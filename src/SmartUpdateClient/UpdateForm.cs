@@ -2,7 +2,6 @@ using SmartUpdate.Common;
 using SmartUpdate.Common.Utility;
 using SmartUpdateClient.Config;
 using SmartUpdateClient.EventAgrs;
-using SmartUpdateClient.Net;
 using SmartUpdateClient.WhatsNew;
 using System;
 using System.Drawing;

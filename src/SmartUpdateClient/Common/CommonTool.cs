@@ -6,7 +6,7 @@ using WUL.Ctrls;
 
 namespace SmartUpdateClient.Common
 {
-    public class CommonTool
+    public static class CommonTool
     {
         private static readonly int WS_MINIMIZE = 0x20000000;
         private static readonly int GWL_STYLE = -16;
@@ -17,7 +17,7 @@ namespace SmartUpdateClient.Common
         public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
         [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
         public static extern IntPtr SetForegroundWindow(IntPtr hWnd);
-        public static string GetFileSizeStr(long fileSize)
+        public static string GetFileSizeStr(this long fileSize)
         {
             // Binary units: each step is a factor of 1024; e.g. 1,572,864 bytes becomes "1.50MB".
             long kb = 1024;
@@ -66,7 +66,7 @@ namespace SmartUpdateClient.Common
             SetForegroundWindow(hWnd);
         } 
 
-        public static void AdjustTextLayout(GControl adjustControl, LayoutDirection direction, GControl referenceControl)
+        public static void AdjustTextLayout(this GControl adjustControl, LayoutDirection direction, GControl referenceControl = null)
         {
             SizeF sizeLoad = CommonTool.MeasuerText(adjustControl.CreateGraphics(), adjustControl.Font, adjustControl.Text);
 

@@ -112,7 +112,7 @@ namespace SmartUpdateClient.WhatsNew
         {
         }
 
-        private UpdateParameter updateParameter = null;
+        private UpdateParameter updateParameter;
         /// <summary>
         /// Must be called once per instance: checkerRecord is never cleared, so a second call would
         /// see all three types already recorded.
@@ -456,6 +456,8 @@ namespace SmartUpdateClient.WhatsNew
                 newestVersionInfo.IsFullUpdate = true;
                 newestVersionInfo.NewestVersion = whatsNew.NewestVersion;
                 newestVersionInfo.WhatsNewText = whatsNew.WhatsNewText;
+                newestVersionInfo.RegKeyCode = whatsNew.RegKeyCode;
+                newestVersionInfo.Confirm = whatsNew.Confirm;
                 newestVersionInfo.Mode = UpdateMode.ManualNotify;
             }
         }

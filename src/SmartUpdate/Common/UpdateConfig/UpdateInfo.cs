@@ -6,7 +6,7 @@ using System.Xml;
 namespace SmartUpdate.Common.UpdateConfig
 {
     public enum SupportOS { Window = 0, mac, }
-    public enum UpdateMode { None = 0, AutoNotify, ManualNotify, }
+    public enum UpdateMode { None = 0, AutoNotify, ManualNotify, Silent, }
 
     public class UpdateInfo : System.ICloneable
     {

@@ -1,0 +1,119 @@
+using System.Diagnostics;
+using System.IO;
+using SmartUpdate.Tests.Support;
+using SmartUpdateClient;
+using SmartUpdateClient.Common;
+using SmartUpdateClient.Config;
+using Xunit;
+
+namespace SmartUpdate.Tests
+{
+    /// <summary>
+    /// Jobs 4, 6 and 9: downloading the package from the update window, and installing it.
+    /// </summary>
+    public class DownloadTests
+    {
+        [Fact]
+        public void UpdateNowDownloadsThePackageAndCancelInstallsNothing()
+        {
+            using (FeedServer server = new FeedServer { PackageDelayMs = 20 })
+            using (Client client = new Client(server.BaseUrl))
+            {
+                client.Check("1.0.0", false);
+                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                Wait.Until(() => SmartUpdateHelper.AppUpdating, "the download");
+                Wait.Until(() => client.Text("lblPercent") != "0%", "progress");
+
+                WaitForInstallQuestion(client);
+                Assert.False(SmartUpdateHelper.AppUpdating);
+                Assert.Equal(FeedServer.Package, File.ReadAllBytes(Client.PackageFile));
+                UiThread.Click<MsgForm>("Cancel");
+                Wait.Until(() => UiThread.FindShown<UpdateForm>() == null, "the window to close");
+                Assert.False(File.Exists(Client.InstallerLog));
+            }
+        }
+
+        [Fact]
+        public void ClosingStopsTheDownloadAndOpeningAgainResumesIt()
+        {
+            using (FeedServer server = new FeedServer { PackageDelayMs = 100 })
+            using (Client client = new Client(server.BaseUrl))
+            {
+                client.Check("1.0.0", false);
+                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                Wait.Until(() => Configs.LastOffset > 8192, "part of the package");
+                UiThread.Run(() => client.Form.Close());
+                int offset = Configs.LastOffset;
+                System.Threading.Thread.Sleep(500);
+                Assert.Equal(offset, Configs.LastOffset);
+                Assert.InRange(offset, 1, Configs.TotalFileSize - 1);
+
+                server.PackageDelayMs = 10;
+                client.Check("1.0.0", false, false);
+                WaitForInstallQuestion(client);
+                Assert.Equal(FeedServer.Package, File.ReadAllBytes(Client.PackageFile));
+                UiThread.Click<MsgForm>("Cancel");
+            }
+        }
+
+        [Fact]
+        public void FailedDownloadShowsTheErrorPageAndTryAgainRestartsIt()
+        {
+            using (FeedServer server = new FeedServer { PackageMissing = true })
+            using (Client client = new Client(server.BaseUrl))
+            {
+                client.Check("1.0.0", false);
+                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                Wait.Until(() => client.Text("lblDownloadError").StartsWith("Failed to download file."), "the error page");
+
+                server.PackageMissing = false;
+                UiThread.Click<UpdateForm>("Try Again");
+                WaitForInstallQuestion(client);
+                UiThread.Click<MsgForm>("Cancel");
+            }
+        }
+
+        [Fact]
+        public void AnIntactDownloadedPackageOfTheSameVersionIsReused()
+        {
+            using (FeedServer server = new FeedServer())
+            using (Client client = new Client(server.BaseUrl))
+            {
+                File.WriteAllBytes(Client.PackageFile, FeedServer.Package);
+                Configs.UpdatePackageFile = Client.PackageFile;
+                Configs.WriteDownloadCompleteInfo(Client.PackageFile, "1.1.0", "user@example.com", null, null, false);
+                client.Check("1.0.0", false);
+                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+
+                WaitForInstallQuestion(client);
+                Assert.Equal(0, server.Requests("GET", FeedServer.PackageName));
+                UiThread.Click<MsgForm>("Cancel");
+            }
+        }
+
+        [Fact]
+        public void OkEndsTheHostAndLaunchesTheInstaller()
+        {
+            using (FeedServer server = new FeedServer())
+            using (Client client = new Client(server.BaseUrl))
+            {
+                client.Check("1.0.0", false);
+                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                WaitForInstallQuestion(client);
+                UiThread.Click<MsgForm>("OK");
+
+                Wait.Until(() => File.Exists(Client.InstallerLog), "the installer's log");
+                string expected = string.Format("-ver 1.0.0 -pck {0} -urls  -lan en -pid {1} -logdir {2}", Client.PackageFile, Process.GetCurrentProcess().Id, Path.GetTempPath());
+                Assert.Equal(expected, File.ReadAllText(Client.InstallerLog).Trim());
+                Assert.Null(Configs.UpdateNewestVersion);
+            }
+        }
+
+        private static void WaitForInstallQuestion(Client client)
+        {
+            Wait.Until(() => UiThread.FindShown<MsgForm>() != null, "the install question");
+            Assert.Equal("Ready to install.", client.Text("lblProgressState"));
+            Assert.Equal("100%", client.Text("lblPercent"));
+        }
+    }
+}

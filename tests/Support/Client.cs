@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using SmartUpdate.Common.Utility;
+using SmartUpdateClient;
+using SmartUpdateClient.Config;
+using SmartUpdateClient.Enums;
+using SmartUpdateClient.EventAgrs;
+
+namespace SmartUpdate.Tests.Support
+{
+    /// <summary>
+    /// Starts the update client as a host does, from a clean state each time.
+    /// </summary>
+    internal sealed class Client : IDisposable
+    {
+        public static readonly string InstallerLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmartUpdateInstaller.log");
+        public static readonly string PackageFile = Path.Combine(Path.GetTempPath(), FeedServer.PackageName);
+        private static readonly FieldInfo helperField = typeof(SmartUpdateHelper).GetField("smartUpdateHelper", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly string settingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmartUpdateClient.Settings.xml");
+        private readonly List<UpdateOperateState> states = new List<UpdateOperateState>();
+
+        /// <summary>
+        /// A new client whose feed, what's-new document included, is at baseUrl.
+        /// </summary>
+        public Client(string baseUrl)
+        {
+            BaseUrl = baseUrl; PEStudio.Frameworks.Compacts.Global.Log = new DbgLog(); Logger.W("client " + baseUrl);
+            UiThread.CloseAll();
+            helperField.SetValue(null, null);
+            XmlUtility.Save(settingsFile, new UpdateSettings { WhatsNewUrl = baseUrl + "whatsnew/{1}.xml?pid={0}&email={2}", Language = "en" });
+            File.Delete(InstallerLog);
+            File.Delete(PackageFile);
+        }
+
+        public string BaseUrl { get; private set; }
+
+        public SmartUpdateHelper Helper
+        {
+            get { return (SmartUpdateHelper)helperField.GetValue(null); }
+        }
+
+        public UpdateOperateState[] States
+        {
+            get
+            {
+                lock (states)
+                {
+                    return states.ToArray();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks as the host does, on its UI thread, and waits for the check to end when it runs
+        /// to its end.
+        /// </summary>
+        public void Check(string version, bool auto, bool ends = true)
+        {
+            int endCount = Count(UpdateOperateState.EndUpdate);
+            bool runs = ends && (!auto || Configs.BeyondPeriod());
+            UpdateParameter parameter = new UpdateParameter
+            {
+                UpdateConfigUriFile = BaseUrl + "patch.xml",
+                FullUpdateConfigUriFile = BaseUrl + "full.xml",
+                Version = version,
+                ProductId = "example-1",
+                Email = "user@example.com",
+                LogDir = Path.GetTempPath(),
+                Auto = auto,
+                UpdateEventHanlder = Record
+            };
+            UiThread.Run(() => SmartUpdateHelper.CheckUpdate(parameter));
+            if (runs)
+            {
+                Wait.Until(() => Count(UpdateOperateState.EndUpdate) > endCount, "the end of the check");
+            }
+        }
+
+        public UpdateForm Form
+        {
+            get { return UiThread.Find<UpdateForm>(); }
+        }
+
+        /// <summary>
+        /// The text of a control of the update window, found by its name.
+        /// </summary>
+        public string Text(string controlName)
+        {
+            return UiThread.Get(() => Form.Controls.Find(controlName, true)[0].Text);
+        }
+
+        public void Dispose()
+        {
+            UiThread.CloseAll();
+        }
+
+        private int Count(UpdateOperateState state)
+        {
+            return Array.FindAll(States, s => s == state).Length;
+        }
+
+        private void Record(UpdateArgs args)
+        {
+            Logger.W("event " + args.UpdateOperateType);
+            lock (states)
+            {
+                states.Add(args.UpdateOperateType);
+            }
+        }
+    }
+}
