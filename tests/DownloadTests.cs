@@ -20,7 +20,7 @@ namespace SmartUpdate.Tests
             using (Client client = new Client(server.BaseUrl))
             {
                 client.Check("1.0.0", false);
-                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                client.UpdateNow();
                 Wait.Until(() => SmartUpdateHelper.AppUpdating, "the download");
                 Wait.Until(() => client.Text("lblPercent") != "0%", "progress");
 
@@ -40,7 +40,7 @@ namespace SmartUpdate.Tests
             using (Client client = new Client(server.BaseUrl))
             {
                 client.Check("1.0.0", false);
-                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                client.UpdateNow();
                 Wait.Until(() => Configs.LastOffset > 8192, "part of the package");
                 UiThread.Run(() => client.Form.Close());
                 int offset = Configs.LastOffset;
@@ -63,8 +63,9 @@ namespace SmartUpdate.Tests
             using (Client client = new Client(server.BaseUrl))
             {
                 client.Check("1.0.0", false);
-                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
-                Wait.Until(() => client.Text("lblDownloadError").StartsWith("Failed to download file."), "the error page");
+                client.UpdateNow();
+                Wait.Until(() => client.Shown("btnDownloadErrorTry"), "the error page");
+                Assert.StartsWith("Failed to download file.", client.Text("lblDownloadError"));
 
                 server.PackageMissing = false;
                 UiThread.Click<UpdateForm>("Try Again");
@@ -83,7 +84,7 @@ namespace SmartUpdate.Tests
                 Configs.UpdatePackageFile = Client.PackageFile;
                 Configs.WriteDownloadCompleteInfo(Client.PackageFile, "1.1.0", "user@example.com", null, null, false);
                 client.Check("1.0.0", false);
-                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                client.UpdateNow();
 
                 WaitForInstallQuestion(client);
                 Assert.Equal(0, server.Requests("GET", FeedServer.PackageName));
@@ -98,7 +99,7 @@ namespace SmartUpdate.Tests
             using (Client client = new Client(server.BaseUrl))
             {
                 client.Check("1.0.0", false);
-                UiThread.Run(() => client.Form.btnWhatsNewUpdateNow.PerformClick());
+                client.UpdateNow();
                 WaitForInstallQuestion(client);
                 UiThread.Click<MsgForm>("OK");
 

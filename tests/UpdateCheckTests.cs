@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using SmartUpdate.Common.Utility;
 using SmartUpdate.Tests.Support;
 using SmartUpdateClient;
@@ -25,7 +26,7 @@ namespace SmartUpdate.Tests
                 client.Check("1.0.0", false);
                 Assert.Equal(new[] { UpdateOperateState.UpdateChecking, UpdateOperateState.HasNewVersion, UpdateOperateState.EndUpdate }, client.States);
                 Assert.Contains("\u2022 Smaller download", client.Text("wbWhatsNew"));
-                Assert.True(UiThread.Get(() => client.Form.Controls.Find("wbWhatsNew", true)[0].Visible));
+                Assert.True(client.Shown("wbWhatsNew"));
             }
             using (FeedServer server = new FeedServer())
             using (Client client = new Client(server.BaseUrl))
@@ -124,7 +125,7 @@ namespace SmartUpdate.Tests
                 Assert.True(Configs.IsSkipVersion("1.1.0"));
 
                 client.Check("1.0.0", true);
-                Assert.DoesNotContain(UpdateOperateState.HasNewVersion, client.States);
+                Assert.Equal(new[] { UpdateOperateState.UpdateChecking, UpdateOperateState.EndUpdate }, client.States.Skip(3).ToArray());
                 Assert.Null(UiThread.FindShown<UpdateForm>());
                 SmartUpdateHelper.StartInstallerSilent(false);
                 Assert.False(File.Exists(Client.InstallerLog));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using SmartUpdate.Common.Utility;
 using SmartUpdateClient;
 using SmartUpdateClient.Config;
@@ -18,6 +19,7 @@ namespace SmartUpdate.Tests.Support
         public static readonly string InstallerLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmartUpdateInstaller.log");
         public static readonly string PackageFile = Path.Combine(Path.GetTempPath(), FeedServer.PackageName);
         private static readonly FieldInfo helperField = typeof(SmartUpdateHelper).GetField("smartUpdateHelper", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly FieldInfo downloadingField = typeof(SmartUpdateHelper).GetField("isDownloading", BindingFlags.NonPublic | BindingFlags.Instance);
         private static readonly string settingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmartUpdateClient.Settings.xml");
         private readonly List<UpdateOperateState> states = new List<UpdateOperateState>();
 
@@ -26,7 +28,7 @@ namespace SmartUpdate.Tests.Support
         /// </summary>
         public Client(string baseUrl)
         {
-            BaseUrl = baseUrl; PEStudio.Frameworks.Compacts.Global.Log = new DbgLog(); Logger.W("client " + baseUrl);
+            BaseUrl = baseUrl;
             UiThread.CloseAll();
             helperField.SetValue(null, null);
             XmlUtility.Save(settingsFile, new UpdateSettings { WhatsNewUrl = baseUrl + "whatsnew/{1}.xml?pid={0}&email={2}", Language = "en" });
@@ -78,6 +80,14 @@ namespace SmartUpdate.Tests.Support
             }
         }
 
+        /// <summary>
+        /// Clicks Update Now; queued, as the install question may open at once.
+        /// </summary>
+        public void UpdateNow()
+        {
+            UiThread.Post(() => Form.btnWhatsNewUpdateNow.PerformClick());
+        }
+
         public UpdateForm Form
         {
             get { return UiThread.Find<UpdateForm>(); }
@@ -91,9 +101,29 @@ namespace SmartUpdate.Tests.Support
             return UiThread.Get(() => Form.Controls.Find(controlName, true)[0].Text);
         }
 
+        /// <summary>
+        /// Whether a control of the update window, found by its name, is shown.
+        /// </summary>
+        public bool Shown(string controlName)
+        {
+            return UiThread.Get(() => Form.Controls.Find(controlName, true)[0].Visible);
+        }
+
+        /// <summary>
+        /// Closes the windows, which stops a running download, and waits for it to stop. (The
+        /// download of an automatic check waits for a window that is never shown.)
+        /// </summary>
         public void Dispose()
         {
+            bool shown = UiThread.FindShown<UpdateForm>() != null;
             UiThread.CloseAll();
+            SmartUpdateHelper helper = Helper;
+            if (shown && helper != null)
+            {
+                Wait.Until(() => !(bool)downloadingField.GetValue(helper), "the download to stop");
+                // The download's last handler saves the download state just after that.
+                Thread.Sleep(300);
+            }
         }
 
         private int Count(UpdateOperateState state)
@@ -103,7 +133,6 @@ namespace SmartUpdate.Tests.Support
 
         private void Record(UpdateArgs args)
         {
-            Logger.W("event " + args.UpdateOperateType);
             lock (states)
             {
                 states.Add(args.UpdateOperateType);

@@ -7,8 +7,7 @@ using System.Windows.Forms;
 namespace SmartUpdate.Tests.Support
 {
     /// <summary>
-    /// One thread with a message loop, as a host application's UI thread; started again after
-    /// Application.Exit ends it.
+    /// One thread with a message loop, as a host application's UI thread.
     /// </summary>
     internal static class UiThread
     {
@@ -134,7 +133,12 @@ namespace SmartUpdate.Tests.Support
                 invoker = new Control();
                 invoker.CreateControl();
                 ready.Set();
-                Application.Run(new ApplicationContext());
+                // The client's Application.Exit ends a loop; the thread goes on, as the
+                // synchronization context stays bound to it.
+                while (true)
+                {
+                    Application.Run(new ApplicationContext());
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
