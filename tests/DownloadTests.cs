@@ -34,7 +34,7 @@ namespace SmartUpdate.Tests
         }
 
         [Fact]
-        public void ClosingStopsTheDownloadAndOpeningAgainResumesIt()
+        public void ClosingStopsTheDownloadAndOpeningAfterARestartResumesIt()
         {
             using (FeedServer server = new FeedServer { PackageDelayMs = 100 })
             using (Client client = new Client(server.BaseUrl))
@@ -49,6 +49,7 @@ namespace SmartUpdate.Tests
                 Assert.InRange(offset, 1, Configs.TotalFileSize - 1);
 
                 server.PackageDelayMs = 10;
+                client.Restart();
                 client.Check("1.0.0", false, false);
                 WaitForInstallQuestion(client);
                 Assert.Equal(FeedServer.Package, File.ReadAllBytes(Client.PackageFile));

@@ -30,13 +30,21 @@ namespace SmartUpdate.Tests.Support
         {
             BaseUrl = baseUrl;
             UiThread.CloseAll();
-            helperField.SetValue(null, null);
+            Restart();
             XmlUtility.Save(settingsFile, new UpdateSettings { WhatsNewUrl = baseUrl + "whatsnew/{1}.xml?pid={0}&email={2}", Language = "en" });
             File.Delete(InstallerLog);
             File.Delete(PackageFile);
         }
 
         public string BaseUrl { get; private set; }
+
+        /// <summary>
+        /// Drops the client's process-wide helper, as a restart of the host does.
+        /// </summary>
+        public void Restart()
+        {
+            helperField.SetValue(null, null);
+        }
 
         public SmartUpdateHelper Helper
         {
