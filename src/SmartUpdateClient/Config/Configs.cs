@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using SmartUpdate.Common.Utility;
 
 namespace SmartUpdateClient.Config
@@ -145,7 +146,22 @@ namespace SmartUpdateClient.Config
             {
                 UpdateSettings settings = XmlUtility.Load<UpdateSettings>(settingsFile);
                 change(settings);
-                XmlUtility.Save(settingsFile, settings);
+                // Saved to a file beside it and swapped in with one rename, so that a process ending
+                // meanwhile leaves the old file or the new one, whole.
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settingsFile);
+                string newPath = path + ".new";
+                XmlUtility.Save(newPath, settings);
+                if (File.Exists(newPath))
+                {
+                    if (File.Exists(path))
+                    {
+                        File.Replace(newPath, path, null);
+                    }
+                    else
+                    {
+                        File.Move(newPath, path);
+                    }
+                }
             }
         }
     }
