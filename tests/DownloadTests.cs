@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using SmartUpdate.Tests.Support;
@@ -58,6 +59,37 @@ namespace SmartUpdate.Tests
         }
 
         [Fact]
+        public void APartialPackageOfAnOlderVersionIsNotTakenForTheNewest()
+        {
+            string oldFeedPackage = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "feed", "PatchFile_1.0.5.zip");
+            string oldPackage = Path.Combine(Path.GetTempPath(), "PatchFile_1.0.5.zip");
+            using (FeedServer server = new FeedServer { PackageDelayMs = 100 })
+            using (Client client = new Client(server.BaseUrl))
+            {
+                File.WriteAllBytes(oldFeedPackage, FeedServer.Package);
+                ResumeFrom(server.BaseUrl + "PatchFile_1.0.5.zip", oldPackage);
+                client.Check("1.0.0", false, false);
+                WaitForInstallQuestion(client);
+                Assert.NotNull(client.Helper.NewestVersionInfo);
+                Assert.Null(Configs.UpdateNewestVersion);
+                UiThread.Click<MsgForm>("Cancel");
+                File.Delete(oldFeedPackage);
+            }
+            using (FeedServer server = new FeedServer())
+            using (Client client = new Client(server.BaseUrl))
+            {
+                ResumeFrom(server.BaseUrl + "PatchFile_1.0.5.zip", oldPackage);
+                client.Check("1.0.0", false, false);
+                Wait.Until(() => client.Shown("btnDownloadErrorTry") && client.Helper.NewestVersionInfo != null, "the resumed download to fail");
+                UiThread.Click<UpdateForm>("Try Again");
+                WaitForInstallQuestion(client);
+                Assert.Equal(FeedServer.Package, File.ReadAllBytes(Client.PackageFile));
+                Assert.Equal("1.1.0", Configs.UpdateNewestVersion);
+                UiThread.Click<MsgForm>("Cancel");
+            }
+        }
+
+        [Fact]
         public void FailedDownloadShowsTheErrorPageAndTryAgainRestartsIt()
         {
             using (FeedServer server = new FeedServer { PackageMissing = true })
@@ -109,6 +141,15 @@ namespace SmartUpdate.Tests
                 Assert.Equal(expected, File.ReadAllText(Client.InstallerLog).Trim());
                 Assert.Null(Configs.UpdateNewestVersion);
             }
+        }
+
+        private static void ResumeFrom(string url, string file)
+        {
+            File.WriteAllBytes(file, new byte[4096]);
+            Configs.UpdatePackageFile = file;
+            Configs.ExeUrl = url;
+            Configs.TotalFileSize = FeedServer.Package.Length;
+            Configs.LastOffset = 4096;
         }
 
         private static void WaitForInstallQuestion(Client client)

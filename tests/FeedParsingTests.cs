@@ -120,8 +120,9 @@ namespace SmartUpdate.Tests
             File.WriteAllText(file, "abc");
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", FileSecurityUtility.GetMD5HashFromFile(file));
 
-            XmlUtility.Save(file, new Package("1.0", "u", "v", 7, UpdateMode.ManualNotify, true));
+            Assert.True(XmlUtility.Save(file, new Package("1.0", "u", "v", 7, UpdateMode.ManualNotify, true)));
             Package loaded = XmlUtility.Load<Package>(file);
+            Assert.False(XmlUtility.Save(Path.GetTempPath(), loaded));
             Assert.Equal(7, loaded.Size);
             Assert.Equal(UpdateMode.ManualNotify, loaded.Mode);
             File.WriteAllText(file, "<broken");

@@ -41,6 +41,14 @@ namespace SmartUpdate.Tests
                 Assert.Equal(new[] { UpdateOperateState.UpdateChecking, UpdateOperateState.CheckUpdateError, UpdateOperateState.EndUpdate }, client.States);
                 Assert.StartsWith("Update failed.", client.Text("lblNetError"));
             }
+            using (FeedServer server = new FeedServer())
+            using (Client client = new Client(server.BaseUrl))
+            {
+                XmlUtility.Save(settingsFile, new UpdateSettings { Language = "en" });
+                client.Check("1.0.0", false);
+                Assert.Equal(UpdateOperateState.HasNewVersion, client.States[1]);
+                Assert.DoesNotContain("Smaller download", client.Text("wbWhatsNew"));
+            }
         }
 
         [Fact]

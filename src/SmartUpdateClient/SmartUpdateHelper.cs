@@ -170,7 +170,8 @@ namespace SmartUpdateClient
             }
             else if (Configs.LastOffset != 0
                      && Configs.LastOffset < Configs.TotalFileSize
-                     && File.Exists(localPackageFile))
+                     && File.Exists(localPackageFile)
+                     && (newestVersionInfo == null || newestVersionInfo.ExeUrl == Configs.ExeUrl))
             {
                 DownloadPackage(Configs.ExeUrl,  defFullPackageName);
             }
@@ -400,6 +401,9 @@ namespace SmartUpdateClient
                 catch
                 {
                     isDownloading = false;
+                    CloseFileStream();
+                    if (!IsDownloadCanceled())
+                        OnDownloadPackageError();
                 }
             });
 
@@ -522,7 +526,8 @@ namespace SmartUpdateClient
 
         private void OnDownloadPackageSuccess()
         {
-            Configs.WriteDownloadCompleteInfo(packageFile, newestVersionInfo.NewestVersion,
+            // A resumed package of another version than the newest is recorded with no version.
+            Configs.WriteDownloadCompleteInfo(packageFile, newestVersionInfo.ExeUrl == Configs.ExeUrl ? newestVersionInfo.NewestVersion : null,
                 updateParameter.Email, newestVersionInfo.RegKeyCode, newestVersionInfo.Confirm, false);
             OnDownloadPackageSuccess(packageFile);
         }
@@ -673,8 +678,9 @@ namespace SmartUpdateClient
                 process = Process.Start(startInfo);
                 Configs.ClearDownloadedVersionRegInfo();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.W("StartInstallerError: " + ex.Message);
             }
 
             return process;

@@ -87,6 +87,9 @@ namespace SmartUpdateClient
                     wcStep.ActivePage = wpNetError;
                     break;
                 case UpdateStep.CheckUpdate:
+                    // A download resumed as the window loaded keeps its page.
+                    if (!smartUpdateHelper.IsUpdating)
+                        wcStep.ActivePage = wpCheckUpdate;
                     break;
             }
             // StepDo reads the page that is now active, so it must run after the switch. Entering

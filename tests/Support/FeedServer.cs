@@ -30,7 +30,7 @@ namespace SmartUpdate.Tests.Support
         public string BaseUrl { get; private set; }
 
         /// <summary>
-        /// When set, the package is sent in 4 KB pieces with this pause between them.
+        /// When set, packages are sent in 4 KB pieces with this pause between them.
         /// </summary>
         public int PackageDelayMs { get; set; }
 
@@ -110,7 +110,7 @@ namespace SmartUpdate.Tests.Support
                 {
                     return;
                 }
-                int piece = path == PackageName && PackageDelayMs > 0 ? 4096 : body.Length;
+                int piece = path.EndsWith(".zip") && PackageDelayMs > 0 ? 4096 : body.Length;
                 for (int sent = 0; sent < body.Length; sent += piece)
                 {
                     context.Response.OutputStream.Write(body, sent, Math.Min(piece, body.Length - sent));

@@ -68,7 +68,11 @@ namespace SmartUpdateClient.Common
 
         public static void AdjustTextLayout(this GControl adjustControl, LayoutDirection direction, GControl referenceControl = null)
         {
-            SizeF sizeLoad = CommonTool.MeasuerText(adjustControl.CreateGraphics(), adjustControl.Font, adjustControl.Text);
+            SizeF sizeLoad;
+            using (Graphics graphics = adjustControl.CreateGraphics())
+            {
+                sizeLoad = CommonTool.MeasuerText(graphics, adjustControl.Font, adjustControl.Text);
+            }
 
             int originWidth = adjustControl.Width;
             // 24 pixels of padding around the measured text, with 75 as the minimum width.

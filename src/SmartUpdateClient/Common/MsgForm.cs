@@ -291,7 +291,11 @@ namespace SmartUpdateClient.Common
         /// <param name="msg"></param>
         private void TexttoFormSize(string msg)
         {
-            SizeF size = this.lbMsg.CreateGraphics().MeasureString(msg, this.lbMsg.Font);
+            SizeF size;
+            using (Graphics graphics = this.lbMsg.CreateGraphics())
+            {
+                size = graphics.MeasureString(msg, this.lbMsg.Font);
+            }
             int countWidth = this.lbMsg.Width;
             // Estimates the wrapped height as the number of lines the single-line width fills plus
             // one spare line; e.g. 600 wide by 16 high in a 309-wide label gives about 47 pixels.

@@ -150,8 +150,7 @@ namespace SmartUpdateClient.Config
                 // meanwhile leaves the old file or the new one, whole.
                 string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, settingsFile);
                 string newPath = path + ".new";
-                XmlUtility.Save(newPath, settings);
-                if (File.Exists(newPath))
+                if (XmlUtility.Save(newPath, settings))
                 {
                     if (File.Exists(path))
                     {

@@ -121,8 +121,6 @@ namespace SmartUpdateClient.WhatsNew
         {
             updateParameter = para;
             CheckCustomUpateInfo();
-            // If no what's-new URL is configured this starts no download, WhatsNew is never
-            // recorded, and CheckFinish is never raised.
             CheckCBSUpdateInfo();
         }
 
@@ -151,6 +149,8 @@ namespace SmartUpdateClient.WhatsNew
             else
             {
                 Logger.W("GetWhatNewUrl()'s return is null or empty!");
+                // Recorded as a cancelled download, so the check still finishes with no notes.
+                OnDownloaderCompleted(this, new AsyncCompletedEventArgs(null, true, DownloadType.WhatsNew));
             }
         }
 

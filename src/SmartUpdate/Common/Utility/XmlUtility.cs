@@ -36,7 +36,10 @@ namespace SmartUpdate.Common.Utility
             }
         }
 
-        public static void Save<T>(string fileName, T Obj)
+        /// <summary>
+        /// Returns false when the file could not be written whole.
+        /// </summary>
+        public static bool Save<T>(string fileName, T Obj)
         {
             System.IO.FileStream xmlFile = null;
             try
@@ -52,17 +55,19 @@ namespace SmartUpdate.Common.Utility
                 {
                     Directory.CreateDirectory(dir);
                 }
-                // Serializes by the runtime type of Obj, so a null Obj fails and is swallowed like
-                // every other error here.
+                // Serializes by the runtime type of Obj, so a null Obj fails like every other error
+                // here.
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(Obj.GetType());
                 // FileMode.Create truncates an existing file, so a failure partway leaves a
                 // partial file.
                 xmlFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
                 serializer.Serialize(xmlFile, Obj);
                 xmlFile.Close();
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
             finally
             {
