@@ -56,11 +56,8 @@ namespace SmartUpdate.Tests
                 Assert.Equal(FeedServer.Package, File.ReadAllBytes(Client.PackageFile));
                 UiThread.Click<MsgForm>("Cancel");
             }
-        }
 
-        [Fact]
-        public void APartialPackageOfAnOlderVersionIsNotTakenForTheNewest()
-        {
+            // A partial package of an older version is neither recorded as the newest nor retried.
             string oldFeedPackage = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "feed", "PatchFile_1.0.5.zip");
             string oldPackage = Path.Combine(Path.GetTempPath(), "PatchFile_1.0.5.zip");
             using (FeedServer server = new FeedServer { PackageDelayMs = 100 })

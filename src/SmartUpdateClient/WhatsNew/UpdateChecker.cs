@@ -70,7 +70,7 @@ namespace SmartUpdateClient.WhatsNew
 
     /// <summary>
     /// Starts three downloads at once and raises CheckFinish only after all three have reported,
-    /// whether they succeeded or failed.
+    /// whether they succeeded or failed; a missing what's-new URL reports at once as cancelled.
     /// </summary>
     public class UpdateChecker
     {
