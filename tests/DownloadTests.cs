@@ -10,7 +10,7 @@ using Xunit;
 namespace SmartUpdate.Tests
 {
     /// <summary>
-    /// Jobs 4, 6 and 9: downloading the package from the update window, and installing it.
+    /// Downloading the package from the update window, and installing it.
     /// </summary>
     public class DownloadTests
     {

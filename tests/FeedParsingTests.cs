@@ -9,7 +9,7 @@ using Xunit;
 namespace SmartUpdate.Tests
 {
     /// <summary>
-    /// Job 8: the update-feed parsers and utilities of SmartUpdate.Common.
+    /// The update-feed parsers and utilities of SmartUpdate.Common.
     /// </summary>
     public class FeedParsingTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace SmartUpdate.Tests
 {
     /// <summary>
-    /// Job 7: the message dialogs show their text and buttons and return what was clicked.
+    /// The message dialogs show their text and buttons and return what was clicked.
     /// </summary>
     public class MsgFormTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace SmartUpdate.Tests
 {
     /// <summary>
-    /// Jobs 1, 2, 3, 5 and 9: manual and automatic checks, the update period, skip and remind.
+    /// Manual and automatic checks, the update period, skip and remind.
     /// </summary>
     public class UpdateCheckTests
     {
