@@ -44,7 +44,7 @@ namespace SmartUpdateClient
         private string packageFile;
         private UpdateParameter updateParameter;
         private readonly object initDownloaderLock = new object();
-        private bool isPatchAutoNotity; 
+        private bool isPatchAutoNotify;
         #endregion
 
         private SmartUpdateHelper()
@@ -116,7 +116,7 @@ namespace SmartUpdateClient
                     Logger.W(string.Format("CheckUpdateError: {0}, {1}",
                         ex.Message, ex.InnerException ?? ex));
 
-                    smartUpdateHelperInstance.OnUpateEvent(
+                    smartUpdateHelperInstance.OnUpdateEvent(
                         new UpdateArgs(Enums.UpdateOperateState.CheckUpdateError));
                 }
             }
@@ -210,23 +210,23 @@ namespace SmartUpdateClient
                     if (!updateParameter.Auto)
                     {
                         Logger.W("CheckUpdateError");
-                        OnUpateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.CheckUpdateError });
+                        OnUpdateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.CheckUpdateError });
                     }
                 }
                 else
                 {
                     bool isSkipVersion = Configs.IsSkipVersion(newestVersionInfo.NewestVersion);
-                    bool isSameAutoNewestVerion = newestVersionInfo.HasNewVersion && isSkipVersion
+                    bool isSameAutoNewestVersion = newestVersionInfo.HasNewVersion && isSkipVersion
                                                     && para.Auto;
 
-                    if (!newestVersionInfo.HasNewVersion || isSameAutoNewestVerion)
+                    if (!newestVersionInfo.HasNewVersion || isSameAutoNewestVersion)
                     {
                         if (isSkipVersion)
                             Logger.W("IsSkipVersion:" + newestVersionInfo.NewestVersion);
 
                         if (!updateParameter.Auto)
                         {
-                            OnUpateEvent(new UpdateArgs()
+                            OnUpdateEvent(new UpdateArgs()
                             {
                                 UpdateOperateType = Enums.UpdateOperateState.IsNewestVersion
                             });
@@ -238,7 +238,7 @@ namespace SmartUpdateClient
                         {
                             if (newestVersionInfo.Mode == UpdateMode.ManualNotify)
                             {
-                                OnUpateEvent(new HasNewVersionArgs()
+                                OnUpdateEvent(new HasNewVersionArgs()
                                 {
                                     UpdateOperateType = Enums.UpdateOperateState.HasNewVersion,
                                     WhatsNewText = newestVersionInfo.WhatsNewText
@@ -248,11 +248,11 @@ namespace SmartUpdateClient
                             {
                                 if (updateParameter.Auto)
                                 {
-                                    isPatchAutoNotity = true;
+                                    isPatchAutoNotify = true;
                                     DownloadPackage();
                                 }
                                 else
-                                    OnUpateEvent(new HasNewVersionArgs()
+                                    OnUpdateEvent(new HasNewVersionArgs()
                                     {
                                         UpdateOperateType = Enums.UpdateOperateState.HasNewVersion,
                                         WhatsNewText = newestVersionInfo.WhatsNewText
@@ -261,12 +261,12 @@ namespace SmartUpdateClient
                             }
                             else if (newestVersionInfo.Mode == UpdateMode.Silent)
                             {
-                                OnUpateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.IsNewestVersion });
+                                OnUpdateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.IsNewestVersion });
                             }
                         }
                         else if (newestVersionInfo.IsFullUpdate)
                         {
-                            OnUpateEvent(new HasNewVersionArgs()
+                            OnUpdateEvent(new HasNewVersionArgs()
                             {
                                 UpdateOperateType = Enums.UpdateOperateState.HasNewVersion,
                                 WhatsNewText = newestVersionInfo.WhatsNewText
@@ -444,12 +444,10 @@ namespace SmartUpdateClient
 
         private void packageDownloader_DataReceived(DownloadDataReceivedEventArgs args)
         {
-            byte[] dataBuffer = args.Data;
-            int bufferLength = args.Count;
             lastOffset = args.Offset;
 
             if (StreamUtility.WriteBuffer2File(fileStream, lastOffset,
-                                                dataBuffer, bufferLength))
+                                                args.Data, args.Count))
             {
                 if (isCanceled) return;
 
@@ -515,7 +513,7 @@ namespace SmartUpdateClient
         /// <param name="e"></param>
         private void OnDownloadPackageProgressChanged(DownloadProgressChangedArgs e)
         {
-            OnUpateEvent(new DownloadProgressChangedArgs()
+            OnUpdateEvent(new DownloadProgressChangedArgs()
             {
                 UpdateOperateType = Enums.UpdateOperateState.PackageDownloading,
                 BytesReceived = e.BytesReceived,
@@ -538,7 +536,7 @@ namespace SmartUpdateClient
 
             if (!updateParameter.Auto || newestVersionInfo.IsFullUpdate)
             {
-                OnUpateEvent(new UpdateArgs()
+                OnUpdateEvent(new UpdateArgs()
                 {
                     UpdateOperateType = Enums.UpdateOperateState.PackageDownloadSuccess
                 });
@@ -547,7 +545,7 @@ namespace SmartUpdateClient
 
         private void OnDownloadPackageError()
         {
-            OnUpateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.PackageDownloadError });
+            OnUpdateEvent(new UpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.PackageDownloadError });
         }
 
         /// <summary>
@@ -556,7 +554,7 @@ namespace SmartUpdateClient
         /// <param name="auto"></param>
         private void OnCheckUpdate(bool auto)
         {
-            OnUpateEvent(new CheckUpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.UpdateChecking, Auto = auto });
+            OnUpdateEvent(new CheckUpdateArgs() { UpdateOperateType = Enums.UpdateOperateState.UpdateChecking, Auto = auto });
         }
 
         private void OnBeginUpdate()
@@ -567,7 +565,7 @@ namespace SmartUpdateClient
 
         private void OnEndCheckUpdate(bool isHandled)
         {
-            OnUpateEvent(new EndUpdateArgs()
+            OnUpdateEvent(new EndUpdateArgs()
             {
                 IsHandled = isHandled,
                 UpdateOperateType = Enums.UpdateOperateState.EndUpdate
@@ -577,7 +575,7 @@ namespace SmartUpdateClient
             UpdateEvent -= updateParameter.UpdateEventHanlder;
         }
 
-        private void OnUpateEvent(UpdateArgs args)
+        private void OnUpdateEvent(UpdateArgs args)
         {
             if (UpdateEvent != null)
                 UpdateEvent(args);
@@ -589,7 +587,7 @@ namespace SmartUpdateClient
         /// <returns></returns>
         public Process StartInstaller()
         {
-            isPatchAutoNotity = false;
+            isPatchAutoNotify = false;
             var cancelArgs = new CancelEventArgs(false);
             bool exitFailed = false;
 
@@ -616,7 +614,7 @@ namespace SmartUpdateClient
 
         public static void StartInstallerSilent(bool crashExceptionClose)
         {
-            if (!smartUpdateHelperInstance.isPatchAutoNotity)
+            if (!smartUpdateHelperInstance.isPatchAutoNotify)
                 return;
 
             if (crashExceptionClose)
@@ -634,9 +632,8 @@ namespace SmartUpdateClient
 
         private string GetArguments()
         {
-            string urls = updateParameter.URL;
             string arguments = string.Format("-ver {0} -pck \"{1}\" -urls \"{2}\" -lan {3}",
-                updateParameter.Version, EscapeArgument(packageFile), EscapeArgument(urls), Configs.Language);
+                updateParameter.Version, EscapeArgument(packageFile), EscapeArgument(updateParameter.URL), Configs.Language);
 
             try
             {
