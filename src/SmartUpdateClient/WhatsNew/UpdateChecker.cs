@@ -120,7 +120,7 @@ namespace SmartUpdateClient.WhatsNew
         public void BeginCheck(UpdateParameter para)
         {
             updateParameter = para;
-            CheckCustomUpateInfo();
+            CheckCustomUpdateInfo();
             CheckCBSUpdateInfo();
         }
 
@@ -128,7 +128,7 @@ namespace SmartUpdateClient.WhatsNew
         /// 启动检查工作
         /// 下载增量包配置文件和全量包配置文件
         /// </summary>
-        private void CheckCustomUpateInfo()
+        private void CheckCustomUpdateInfo()
         {
             DownloadUpdateConfig(updateParameter.UpdateConfigUriFile);
 
@@ -160,7 +160,7 @@ namespace SmartUpdateClient.WhatsNew
         /// <param name="whatsNewUrl"></param>
         private void DownloadWhatsNew(string whatsNewUrl)
         {
-            WebCilentDownload downloader = new WebCilentDownload();
+            WebClientDownload downloader = new WebClientDownload();
             downloader.Completed += new AsyncCompletedEventHandler(OnDownloaderCompleted);
             downloader.DownloadFileAsync(new System.Uri(whatsNewUrl), whatsNewFile, DownloadType.WhatsNew);
         }
@@ -171,7 +171,7 @@ namespace SmartUpdateClient.WhatsNew
         /// <param name="updateConfigUrl">下载路径地址</param>
         private void DownloadUpdateConfig(string updateConfigUrl)
         {
-            WebCilentDownload downloader = new WebCilentDownload();
+            WebClientDownload downloader = new WebClientDownload();
             downloader.Completed += new AsyncCompletedEventHandler(OnDownloaderCompleted);
             downloader.DownloadFileAsync(new System.Uri(updateConfigUrl), updateConfigFile, DownloadType.PatchConfig);
         }
@@ -182,7 +182,7 @@ namespace SmartUpdateClient.WhatsNew
         /// <param name="fullUpdateConfigUrl">下载路径地址</param>
         private void DownloadFullUpdateConfig(string fullUpdateConfigUrl)
         {
-            WebCilentDownload downloader = new WebCilentDownload();
+            WebClientDownload downloader = new WebClientDownload();
             downloader.Completed += new AsyncCompletedEventHandler(OnDownloaderCompleted);
             downloader.DownloadFileAsync(new System.Uri(fullUpdateConfigUrl), fullUpdateConfigFile, DownloadType.FullPackageConfig);
         }

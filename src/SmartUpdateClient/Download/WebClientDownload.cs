@@ -8,7 +8,7 @@ namespace SmartUpdateClient.Download
     /// <summary>
     /// 通过WebClient异步下载文件
     /// </summary>
-    internal class WebCilentDownload
+    internal class WebClientDownload
     {
         /// <summary>
         /// Raised with the WebClient's completion arguments; their UserState is the DownloadType.
