@@ -38,9 +38,9 @@ namespace SmartUpdateClient
         static readonly string downloadBtnInfo = CustomLanguages.INF_DownloadCancelBtn;
         static readonly string readyInstallBtnInfo = CustomLanguages.INF_ReadyInstallBtn;
 
-        static readonly string updateFaildInfo = CustomLanguages.INF_UpdateFaildToDownladXML;
+        static readonly string updateFailedInfo = CustomLanguages.INF_UpdateFaildToDownladXML;
         static readonly string updateLastVersionInfo = CustomLanguages.INF_UpdateLastVersion;
-        static readonly string checkNewVerionInfo = CustomLanguages.INF_UpdateConnectServer;
+        static readonly string checkNewVersionInfo = CustomLanguages.INF_UpdateConnectServer;
 
         static readonly string installAppRunningInfo = CustomLanguages.INF_InstallAppRunningInfo;
 
@@ -126,14 +126,14 @@ namespace SmartUpdateClient
             else
                 wbWhatsNew.Visible = wcStep.ActivePage == wpWhatsNew;
 
-            LoadCustomerLanguages();
+            LoadCustomLanguages();
         }
 
-        private void LoadCustomerLanguages()
+        private void LoadCustomLanguages()
         {
             lblProgressState.Text = downloadInfo;
             btnDownloadCancel.Text = downloadBtnInfo;
-            lblCheckUpdate.Text = checkNewVerionInfo;
+            lblCheckUpdate.Text = checkNewVersionInfo;
 
             LanguageLayout();
         }
@@ -287,7 +287,7 @@ namespace SmartUpdateClient
         private void btnWhatsNewRemindLater_Click(object sender, EventArgs e)
         {
             // Remind Later clears any skipped version, so the next check offers updates again.
-            Configs.CancleSkipVersion();
+            Configs.CancelSkipVersion();
             this.Close();
         }
 
@@ -333,7 +333,7 @@ namespace SmartUpdateClient
                         Win32Native.BringFormToFront(Handle);
                         break;
                     case UpdateOperateState.CheckUpdateError:
-                        lblNetError.Text = updateFaildInfo;
+                        lblNetError.Text = updateFailedInfo;
                         GotoStep(UpdateStep.NetError);
                         Win32Native.BringFormToFront(Handle);
                         break;

@@ -63,7 +63,7 @@ namespace SmartUpdateClient.Config
             Change(settings => settings.SkipVersion = version);
         }
 
-        public static void CancleSkipVersion()
+        public static void CancelSkipVersion()
         {
             Change(settings => settings.SkipVersion = null);
         }
