@@ -81,7 +81,7 @@ namespace SmartUpdateClient.Common
             this.SkinName = "SkinForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Message";
-            this.Load += new System.EventHandler(this.MsgForm1_Load);
+            this.Load += new System.EventHandler(this.MsgForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.imageIcon)).EndInit();
             this.pnlContent.ResumeLayout(false);
             this.ResumeLayout(false);

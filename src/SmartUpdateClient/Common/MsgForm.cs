@@ -235,7 +235,7 @@ namespace SmartUpdateClient.Common
                 InitButton(btn);
                 this.Title = title;
                 this.lbMsg.Text = msg;
-                TexttoFormSize(msg);
+                TextToFormSize(msg);
                 int i = 0;
                 foreach (GButton b in btns)
                 {
@@ -267,7 +267,7 @@ namespace SmartUpdateClient.Common
                 InitButton(btn);
                 this.Title = title;
                 this.lbMsg.Text = msg;
-                TexttoFormSize(msg);
+                TextToFormSize(msg);
                 for (int index = 0; index < btns.Length; index++)
                 {
                     GButton button = btns[index];
@@ -289,7 +289,7 @@ namespace SmartUpdateClient.Common
         /// according to the string size to adjust the window size
         /// </summary>
         /// <param name="msg"></param>
-        private void TexttoFormSize(string msg)
+        private void TextToFormSize(string msg)
         {
             SizeF size;
             using (Graphics graphics = this.lbMsg.CreateGraphics())
@@ -304,7 +304,7 @@ namespace SmartUpdateClient.Common
             if (countHeight > this.lbMsg.Height)
             {
                 // Grows the whole form by the overflow, and the anchored label stretches with it.
-                this.Height = this.Height + ((int)Math.Ceiling((double)countHeight) - this.lbMsg.Height);
+                this.Height = this.Height + ((int)Math.Ceiling(countHeight) - this.lbMsg.Height);
             }
         }
 
@@ -362,7 +362,7 @@ namespace SmartUpdateClient.Common
                 {
                     this.DialogResult = DialogResult.Retry;
                 }
-                else if (btn.Text == igoreString)
+                else if (btn.Text == ignoreString)
                 {
                     this.DialogResult = DialogResult.Ignore;
                 }
@@ -381,7 +381,7 @@ namespace SmartUpdateClient.Common
         string okString = CustomLanguages.Info_Ok;
         string cancelString = CustomLanguages.Info_Cancel;
         string abortString = CustomLanguages.Info_Abort;
-        string igoreString = CustomLanguages.Info_Igore;
+        string ignoreString = CustomLanguages.Info_Igore;
         string retryString = CustomLanguages.Info_Retry;
         string yesString = CustomLanguages.Info_Yes;
         string noString = CustomLanguages.Info_No;
@@ -394,8 +394,8 @@ namespace SmartUpdateClient.Common
                 this.btns[0].Text = okString;
 
                 // With a single OK button both Enter and Esc close the dialog through it.
-                this.CancelButton = (IButtonControl)this.btns[0];
-                this.AcceptButton = (IButtonControl)this.btns[0];
+                this.CancelButton = this.btns[0];
+                this.AcceptButton = this.btns[0];
             }
             else if (btn == MessageBoxButtons.OKCancel || btn == MessageBoxButtons.RetryCancel || btn == MessageBoxButtons.YesNo)
             {
@@ -419,8 +419,8 @@ namespace SmartUpdateClient.Common
                 }
                 // AcceptButton is the affirmative choice and CancelButton the negative one, so
                 // Enter and Esc map to the right result.
-                this.AcceptButton = (IButtonControl)this.btns[1];
-                this.CancelButton = (IButtonControl)this.btns[0];
+                this.AcceptButton = this.btns[1];
+                this.CancelButton = this.btns[0];
             }
             else if (btn == MessageBoxButtons.AbortRetryIgnore || btn == MessageBoxButtons.YesNoCancel)
             {
@@ -430,7 +430,7 @@ namespace SmartUpdateClient.Common
                 this.btns[2] = new GButton();
                 if (btn == MessageBoxButtons.AbortRetryIgnore)
                 {
-                    this.btns[0].Text = igoreString;
+                    this.btns[0].Text = ignoreString;
                     this.btns[1].Text = retryString;
                     this.btns[2].Text = abortString;
                 }
@@ -440,8 +440,8 @@ namespace SmartUpdateClient.Common
                     this.btns[1].Text = noString;
                     this.btns[2].Text = yesString;
                 }
-                this.AcceptButton = (IButtonControl)this.btns[2];
-                this.CancelButton = (IButtonControl)this.btns[0];
+                this.AcceptButton = this.btns[2];
+                this.CancelButton = this.btns[0];
             }
         }
 
@@ -449,7 +449,7 @@ namespace SmartUpdateClient.Common
         /// Copies Title into the window caption here because Title is assigned after construction
         /// but before the form loads.
         /// </summary>
-        private void MsgForm1_Load(object sender, EventArgs e)
+        private void MsgForm_Load(object sender, EventArgs e)
         {
             this.chbxShow.Checked = false;
             this.Text = Title;

@@ -27,7 +27,7 @@ namespace SmartUpdateClient.Language
 
         #region igore按钮配置
         private const string Info_IgoreId = "Info_Igore";
-        private const string IgoreString = "Ignore";
+        private const string IgnoreString = "Ignore";
         #endregion
 
         #region retry按钮配置
@@ -157,7 +157,7 @@ namespace SmartUpdateClient.Language
 
         public static string Info_Igore
         {
-            get { return GetText(Info_IgoreId, IgoreString); }
+            get { return GetText(Info_IgoreId, IgnoreString); }
         }
 
         public static string Info_Retry
