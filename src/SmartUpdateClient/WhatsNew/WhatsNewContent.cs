@@ -103,12 +103,12 @@ namespace SmartUpdateClient.WhatsNew
 
                     // Each line of an item's text becomes one list entry; a trailing newline adds
                     // an empty entry and "\r\n" leaves the "\r" in place.
-                    string[] array = item.Text.Split(new Char[] { '\n' });
+                    string[] lines = item.Text.Split(new Char[] { '\n' });
                     whatsNewHtml += string.Format("<h5 class = \"setFont\">{0:s} {1:s}:</h5>", VersionInfo, item.Version);
 
-                    foreach (string arr in array)
+                    foreach (string line in lines)
                     { 
-                        htmllist += string.Format("<li class = \"setFont\">{0:s}</li>", arr);
+                        htmllist += string.Format("<li class = \"setFont\">{0:s}</li>", line);
                     }
 
                     whatsNewHtml += htmllist;
@@ -116,11 +116,9 @@ namespace SmartUpdateClient.WhatsNew
 
 				// The header is prepended after the loop, giving style, then the one-or-many
 				// prompt, then "What's new", then each version block.
-				string info = string.Format("<h5 class = \"setFont\"><b>{0:s}</b></h5>", VersionList.Count > 1 ? MultiVersionInfo : OneVersionInfo);
-                whatsNewHtml = info + whatsNewHtml;
+				whatsNewHtml = string.Format("<h5 class = \"setFont\"><b>{0:s}</b></h5>", VersionList.Count > 1 ? MultiVersionInfo : OneVersionInfo) + whatsNewHtml;
 
-                string html = "<style type=\"text/css\">.setFont{font-family: 'Open sans'; font-size: 10.5pt}</style>";
-                whatsNewHtml = html + whatsNewHtml;
+                whatsNewHtml = "<style type=\"text/css\">.setFont{font-family: 'Open sans'; font-size: 10.5pt}</style>" + whatsNewHtml;
 
 				return whatsNewHtml;
 			}
@@ -155,10 +153,10 @@ namespace SmartUpdateClient.WhatsNew
 		/// <summary>
 		/// 解析cbs返回的messageDocument.xml文件
 		/// </summary>
-		/// <param name="cbsResponeNode"></param>
-		private void Parse(XmlNode cbsResponeNode)
+		/// <param name="cbsResponseNode"></param>
+		private void Parse(XmlNode cbsResponseNode)
 		{
-			if (cbsResponeNode == null)
+			if (cbsResponseNode == null)
 			{
 				return;
 			}
@@ -166,7 +164,7 @@ namespace SmartUpdateClient.WhatsNew
 			XmlNode whatNewsNode = null;	//更新提示versionlist
 			XmlNode buyWhatNewsNode = null;	//试用提示更新versionlist
 
-			foreach (XmlNode node in cbsResponeNode.ChildNodes)
+			foreach (XmlNode node in cbsResponseNode.ChildNodes)
 			{
 				switch (node.Name)
 				{
@@ -207,15 +205,15 @@ namespace SmartUpdateClient.WhatsNew
 				return 0;
 			}
 
-			UpdateVersionItem UpdateVersionList;
+			UpdateVersionItem versionItem;
 
 			int count = 0;
 			foreach (XmlNode node in xmlNode.ChildNodes)
 			{
 				if (node.NodeType == XmlNodeType.Element)
 				{
-					UpdateVersionList = new UpdateVersionItem();
-					versionList.Add(UpdateVersionList);
+					versionItem = new UpdateVersionItem();
+					versionList.Add(versionItem);
 					// Appended before parsing, so an entry missing Version or Text stays in the
 					// list with a null field.
 					versionList[count].Parse(node);
