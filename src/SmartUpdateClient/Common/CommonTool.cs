@@ -56,14 +56,13 @@ namespace SmartUpdateClient.Common
       
         public static void BringFormToFront(IntPtr formHandle)
         {
-            IntPtr hWnd = formHandle;
             // A minimized window is restored without activation first, because SetForegroundWindow
             // alone would not un-minimize it.
-            if ((GetWindowLong(hWnd, GWL_STYLE) & WS_MINIMIZE) != 0)
+            if ((GetWindowLong(formHandle, GWL_STYLE) & WS_MINIMIZE) != 0)
             {
-                ShowWindow(hWnd, SW_SHOWNOACTIVATE);
+                ShowWindow(formHandle, SW_SHOWNOACTIVATE);
             }
-            SetForegroundWindow(hWnd);
+            SetForegroundWindow(formHandle);
         } 
 
         public static void AdjustTextLayout(this GControl adjustControl, LayoutDirection direction, GControl referenceControl = null)
@@ -71,7 +70,7 @@ namespace SmartUpdateClient.Common
             SizeF sizeLoad;
             using (Graphics graphics = adjustControl.CreateGraphics())
             {
-                sizeLoad = CommonTool.MeasuerText(graphics, adjustControl.Font, adjustControl.Text);
+                sizeLoad = CommonTool.MeasureText(graphics, adjustControl.Font, adjustControl.Text);
             }
 
             int originWidth = adjustControl.Width;
@@ -97,14 +96,14 @@ namespace SmartUpdateClient.Common
             adjustControl.Width = countWidth;
         }
 
-        public static SizeF MeasuerText(Graphics G, Font font, string S)
+        public static SizeF MeasureText(Graphics graphics, Font font, string text)
         {
             // Typographic format measures without GDI+ padding, and trailing spaces are counted so
             // captions ending in spaces keep their width.
             using (StringFormat format = StringFormat.GenericTypographic)
             {
                 format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
-                return G.MeasureString(S, font, new PointF(0f, 0f), format);
+                return graphics.MeasureString(text, font, new PointF(0f, 0f), format);
             }
         }
     }

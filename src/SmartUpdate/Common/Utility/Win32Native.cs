@@ -23,13 +23,12 @@ namespace SmartUpdate.Common.Utility
 
         public static void BringFormToFront(IntPtr formHandle)
         {
-            IntPtr hWnd = formHandle;
             // Restores a minimized window without activating it, then asks for the foreground.
-            if ((GetWindowLong(hWnd, GWL_STYLE) & WS_MINIMIZE) != 0)  
+            if ((GetWindowLong(formHandle, GWL_STYLE) & WS_MINIMIZE) != 0)  
             {
-                ShowWindow(hWnd, SW_SHOWNOACTIVATE);  
+                ShowWindow(formHandle, SW_SHOWNOACTIVATE);  
             }
-            SetForegroundWindow(hWnd);
+            SetForegroundWindow(formHandle);
         } 
     }
 }
