@@ -98,8 +98,7 @@ namespace SmartUpdate.Common.UpdateConfig
                 // The heading goes before the collected text: one newer entry picks
                 // oneVersionInfo, two or more pick multiVersionInfo, zero also picks
                 // oneVersionInfo.
-                string updateInfo = string.Format("<h5><b>{0:s}</b></h5>", versionCount > 1 ? multiVersionInfo : oneVersionInfo) + whatsNew.ToString();
-                return updateInfo;
+                return string.Format("<h5><b>{0:s}</b></h5>", versionCount > 1 ? multiVersionInfo : oneVersionInfo) + whatsNew.ToString();
             }
 
             return string.Empty;

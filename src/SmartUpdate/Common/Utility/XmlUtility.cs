@@ -39,7 +39,7 @@ namespace SmartUpdate.Common.Utility
         /// <summary>
         /// Returns false when the file could not be written whole.
         /// </summary>
-        public static bool Save<T>(string fileName, T Obj)
+        public static bool Save<T>(string fileName, T obj)
         {
             System.IO.FileStream xmlFile = null;
             try
@@ -55,13 +55,13 @@ namespace SmartUpdate.Common.Utility
                 {
                     Directory.CreateDirectory(dir);
                 }
-                // Serializes by the runtime type of Obj, so a null Obj fails like every other error
+                // Serializes by the runtime type of obj, so a null obj fails like every other error
                 // here.
-                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(Obj.GetType());
+                System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(obj.GetType());
                 // FileMode.Create truncates an existing file, so a failure partway leaves a
                 // partial file.
                 xmlFile = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-                serializer.Serialize(xmlFile, Obj);
+                serializer.Serialize(xmlFile, obj);
                 xmlFile.Close();
                 return true;
             }
